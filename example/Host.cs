@@ -1,5 +1,5 @@
-// The host's part, standing in for the Unity editor's Play button and the game's scenes: it lays out each
-// scene's objects, runs the frames and turns typed commands into clicks and button presses.
+// The host's part, in place of the Unity editor and the scenes: builds each scene, runs the frames and
+// turns typed commands into clicks and button presses.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -79,7 +79,7 @@ public static class Host
         }
     }
 
-    // The main board and the challenge boards: the spawner's scripts stand on the object named SpawnEngine.
+    // The main and challenge boards: the spawner's scripts stand on the object named SpawnEngine.
     static void Board(string name, params Type[] spawner) => Engine.Scenes[name] = () =>
     {
         new GameObject("Main Camera").AddComponent<Camera>();

@@ -100,10 +100,11 @@ public class ClickEngine : MonoBehaviour
                 }
                 else
                 {
-                    // Deselecting clears only its own slot, so the other selected cards stay held.
+                    // Deselecting keeps the other selected cards held, the second moving up to the first slot.
                     if(hitInfo.collider.gameObject == card1)
                     {
-                        card1 = null;
+                        card1 = card2;
+                        card2 = null;
                     }
                     else if(hitInfo.collider.gameObject == card2)
                     {
@@ -131,12 +132,15 @@ public class ClickEngine : MonoBehaviour
     /// </summary>
     IEnumerator move2cards()
     {
+        // The slots may hold other cards once the wait is over.
+        GameObject first = card1;
+        GameObject second = card2;
         card1.gameObject.GetComponent<DownEngine>().canMove = true;
         card2.gameObject.GetComponent<DownEngine>().canMove = true;
         audioSource.PlayOneShot(good, 0.7F);
         yield return new WaitForSeconds(0.6F);
-        Destroy(card1);
-        Destroy(card2);
+        Destroy(first);
+        Destroy(second);
         // Destroy is deferred to the end of the frame, so this wait lets the cards leave the
         // hierarchy before childCount is checked.
         yield return new WaitForSeconds(0.8F);
@@ -145,14 +149,17 @@ public class ClickEngine : MonoBehaviour
 
     IEnumerator move3cards()
     {
+        GameObject first = card1;
+        GameObject second = card2;
+        GameObject third = card3;
         card1.gameObject.GetComponent<DownEngine>().canMove = true;
         card2.gameObject.GetComponent<DownEngine>().canMove = true;
         card3.gameObject.GetComponent<DownEngine>().canMove = true;
         audioSource.PlayOneShot(good, 0.7F);
         yield return new WaitForSeconds(0.6F);
-        Destroy(card1);
-        Destroy(card2);
-        Destroy(card3);
+        Destroy(first);
+        Destroy(second);
+        Destroy(third);
         yield return new WaitForSeconds(0.8F);
         checkIfWin();
     }

@@ -165,6 +165,19 @@ public class GameTests
     }
 
     [Fact]
+    public void ACardPickedWhileAPairFliesOffStays()
+    {
+        Host.Start("SampleScene");
+        Click(Pick(5));
+        Click(Pick(7));
+        Click(Pick(1));
+        var card = Pick(2);
+        Click(card);
+        Host.Do("wait 1");
+        Assert.True(card != null);
+    }
+
+    [Fact]
     public void AMatchThatEmptiesTheBoardLevelsUpAndDealsAFreshOne()
     {
         Host.Start("SampleScene");

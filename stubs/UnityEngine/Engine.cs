@@ -1,6 +1,5 @@
 // A plain stand-in for the Unity engine, not the engine itself: the frame loop, scenes, mouse input and
-// 2D hits. Engine is the stand-in's own door for the host (example/): register scenes, load one, press
-// the mouse and run frames.
+// 2D hits. Engine is not Unity's: it lets the host (example/) load scenes, click and run frames.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -22,7 +22,7 @@ namespace UnityEngine
         // Takes effect at the end of the frame.
         public static void Destroy(GameObject obj) => Engine.doomed.Add(obj);
 
-        // Puts a copy of the prefab's object, with a copy of each of its components, into the scene.
+        // Puts a copy of the prefab's object and of each of its components into the scene.
         public static Transform Instantiate(Transform original, Vector3 position, Quaternion rotation)
         {
             var source = original.gameObject;
