@@ -14,7 +14,7 @@ public class SpawnEngine1 : MonoBehaviour
             // non-empty.
             int randomIndex = (int)Mathf.Floor(Random.Range(0,objectList.Length));
             // Random.Range accepts a reversed range, so y falls between -2.8 and 3.8.
-            Transform box = Instantiate(objectList[randomIndex], new Vector3(Random.Range(-1.85f, 1.85f), Random.Range(3.8f,-2.8f), Random.Range(-2f,2f)) , Quaternion.identity) as Transform;
+            Transform box = Instantiate(objectList[randomIndex], new Vector3(Random.Range(-1.85f, 1.85f), Random.Range(3.8f,-2.8f), Random.Range(-2f,2f)) , Quaternion.identity);
             // Cards are parented here so that an empty childCount means the board is cleared.
             box.transform.parent = transform;
         }
@@ -30,7 +30,7 @@ public class SpawnEngine1 : MonoBehaviour
         for(int x = 0; x < 25; x++)
         {
             int randomIndex = (int)Mathf.Floor(Random.Range(0,objectList.Length));
-            Transform box = Instantiate(objectList[randomIndex], new Vector3(Random.Range(-1.85f, 1.85f), Random.Range(3.8f,-2.8f), Random.Range(-2f,2f)) , Quaternion.identity) as Transform;
+            Transform box = Instantiate(objectList[randomIndex], new Vector3(Random.Range(-1.85f, 1.85f), Random.Range(3.8f,-2.8f), Random.Range(-2f,2f)) , Quaternion.identity);
             box.transform.parent = transform;
         }
 
