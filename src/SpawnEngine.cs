@@ -12,7 +12,7 @@ public class SpawnEngine : MonoBehaviour
             
             // Integer Random.Range excludes the max, so index is 0..Length-1. objectList must be
             // non-empty.
-            int randomIndex = (int)Mathf.Floor(Random.Range(0,objectList.Length));
+            int randomIndex = Random.Range(0,objectList.Length);
             // Random.Range accepts a reversed range, so y falls between -2.8 and 3.8.
             Transform box = Instantiate(objectList[randomIndex], new Vector3(Random.Range(-1.85f, 1.85f), Random.Range(3.8f,-2.8f), Random.Range(-2f,2f)) , Quaternion.identity);
             // Parenting lets ClickEngine count the remaining cards through childCount.
@@ -29,7 +29,7 @@ public class SpawnEngine : MonoBehaviour
     {
         for(int x = 0; x < 25; x++)
         {
-            int randomIndex = (int)Mathf.Floor(Random.Range(0,objectList.Length));
+            int randomIndex = Random.Range(0,objectList.Length);
             Transform box = Instantiate(objectList[randomIndex], new Vector3(Random.Range(-1.85f, 1.85f), Random.Range(3.8f,-2.8f), Random.Range(-2f,2f)) , Quaternion.identity);
             box.transform.parent = transform;
         }

@@ -52,11 +52,6 @@ namespace UnityEngine
         public override string ToString() => System.FormattableString.Invariant($"RGBA({r}, {g}, {b}, {a})");
     }
 
-    public static class Mathf
-    {
-        public static float Floor(float f) => (float)System.Math.Floor(f);
-    }
-
     public static class Random
     {
         static readonly System.Random generator = new System.Random();
